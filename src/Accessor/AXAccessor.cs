@@ -11,7 +11,7 @@ namespace CyviVo.Accessor
 	{
 		const int NUMBER_OF_VIDEO_SOURCES = 3;
 
-		const string MEMORY_MAP_NAME = "Niconama DesktopCapture(XP)";
+		public const string MEMORY_MAP_NAME = "Niconama DesktopCapture(XP)";
 
 		private MemoryMappedFile m_mmf = null;
 

@@ -219,4 +219,14 @@ namespace CyviVo.Settings
 		public int Color0;
 		public int Color1;
 	}
+
+	/// <summary>
+	/// 領域ウィンドウの移動制限
+	/// </summary>
+	public enum MOVING_AREA
+	{
+		Unlimited = 0,
+		PrimaryScreen,
+		WorkingArea,
+	}
 }

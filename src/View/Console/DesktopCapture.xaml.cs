@@ -13,6 +13,7 @@ using CyviVo.Model;
 using CyviVo.Settings;
 using CyviVo.Properties;
 using CyviVo.View.CaptureArea;
+using AreaWindow = CyviVo.View.Tool.AreaWindow;
 using CyviVo.ViewModel.Console;
 
 namespace CyviVo.View.Console {

@@ -57,8 +57,8 @@ namespace CyviVo.View.Console
         {
             var dlg = new TelopFontDialog();
             dlg.Owner = Application.Current.MainWindow;
-            // Both dialogs edit this view model's same TelopWtFrmt.
-            dlg.DataContext = new TelopFontDialogVM(_vm.TelopWtFrmt);
+            // Both dialogs edit this view model's same accessor.
+            dlg.DataContext = new TelopFontDialogVM(_vm.ax);
             dlg.ShowDialog();
         }
 
@@ -66,7 +66,7 @@ namespace CyviVo.View.Console
         {
             var dlg = new PlacementDialog();
             dlg.Owner = Application.Current.MainWindow;
-            dlg.DataContext = new PlacementDialogVM(_vm.TelopWtFrmt);
+            dlg.DataContext = new PlacementDialogVM(_vm.ax);
             dlg.ShowDialog();
         }
     }

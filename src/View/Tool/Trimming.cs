@@ -107,7 +107,7 @@ namespace CyviVo.View.Tool
             // The form closes before the handler runs, and the rectangle passed on is in screen
             // coordinates.
             Close();
-            aa(this, new Model.ScreenAreaEventArgs(m_x2, m_y2, m_width2, m_height2));
+            aa(this, new Model.ScreenAreaEventArgs(new Rectangle(m_x2, m_y2, m_width2, m_height2)));
         }
 
         private void Trimming_MouseLeave(object sender, EventArgs e)
