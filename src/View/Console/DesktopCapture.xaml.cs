@@ -79,6 +79,7 @@ namespace CyviVo.View.Console {
 				new Trimming.ScreenAreaEventHandler((object o, ScreenAreaEventArgs ca) => {
 					this.decideCaptureArea(ca.ScreenArea);
 				});
+			this.capTrimming.Show();
 		}
 		private void button4_Click(object sender, RoutedEventArgs e) {
 			this.getVM.VideoSource = VideoSource.Desktop;
