@@ -18,7 +18,7 @@ namespace CyviVo
 		/// which IsDwmSupported relies on.
 		/// </summary>
 		[DllImport("dwmapi.dll", PreserveSig = false)]
-		public static extern int DwmEnableComposition(bool fEnable);
+		public static extern void DwmEnableComposition(bool fEnable);
 
 		[DllImport("dwmapi.dll", PreserveSig = false)]
 		public static extern bool DwmIsCompositionEnabled();
