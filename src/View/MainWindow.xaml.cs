@@ -177,7 +177,7 @@ namespace CyviVo.View
                 Arguments = "/nosetting",    // 引数
                 Description = "設定ファイルの存在を無視して起動します。",
                 CustomCategory = "起動オプション",    // カテゴリ
-                ApplicationPath = System.Reflection.Assembly.GetEntryAssembly().CodeBase,   //アプリケーションのパス
+                ApplicationPath = System.Reflection.Assembly.GetEntryAssembly().Location,   //アプリケーションのパス
                 WorkingDirectory = Environment.CurrentDirectory
             };
             var jmp = new JumpList();
