@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
 using CyviVo.Model;
+using CyviVo.Settings;
+using CyviVo.View.Tool;
 using CyviVo.View.Console;
 using Xunit;
 
@@ -45,6 +47,19 @@ namespace CyviVo.Tests
             list.Sort(comparer.Compare);
 
             Assert.Equal(new[] { ",,320,240", ",,640,480", "5,0,,", "10,0,,", "0,0,320,240" }, list);
+        }
+
+        [Fact]
+        public void AreaWindowWiderThanMoveLimitKeepsItsRightEdgeOnTheLimit()
+        {
+            GeneralSettings.Settings = new GeneralSettings { MovingArea = MOVING_AREA.PrimaryScreen };
+            var limit = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+            using (var window = new AreaWindow())
+            {
+                window.DesktopBounds = new Rectangle(limit.Left - 10, limit.Top, limit.Width + 100, 100);
+
+                Assert.Equal(limit.Right, window.Right);
+            }
         }
     }
 }

@@ -330,6 +330,7 @@ namespace CyviVo.View.Tool
             // The width and height are reduced by 1 so the right and bottom outline falls inside
             // the form.
             graphics.DrawRectangle(outlineColor, 0, 0, width - 1, height - 1);
+            graphics.Dispose();
 
             // Refreshes the position and size text on every repaint, so resizing also updates it.
             updateLabel();
@@ -359,18 +360,18 @@ namespace CyviVo.View.Tool
                 // left or top.
                 if (Left < limit.Left)
                 {
-                    Left = limit.Left;
+                    Left = Math.Min(limit.Left, limit.Right - Width);
                 }
 
                 if (Top < limit.Top)
                 {
-                    Top = limit.Top;
+                    Top = Math.Min(limit.Top, limit.Bottom - Height);
                 }
 
                 if (limit.Right < Right)
                 {
-                    // Setting Left or Top here raises Move again. The second pass finds the form
-                    // inside the limit and stops.
+                    // Setting Left or Top here raises Move again. The second pass leaves the form
+                    // where it is and stops.
                     Left = limit.Right - Width;
                 }
 
