@@ -71,9 +71,10 @@ namespace CyviVo.View.CaptureArea
 
     private void Window_MouseLeftButtonUp( object sender , System.Windows.Input.MouseButtonEventArgs e )
     {
-      // Raised before closing; with no subscriber this throws, so a caller must attach a handler
-      // before showing the window.
-      ScreenAreaDecided( this , new ScreenAreaEventArgs( helper.captureArea ) );
+      // Raised before closing, and only when the drag spans an area; with no subscriber this
+      // throws, so a caller must attach a handler before showing the window.
+      if( helper.captureArea.Width > 0 && helper.captureArea.Height > 0 )
+        ScreenAreaDecided( this , new ScreenAreaEventArgs( helper.captureArea ) );
       SafeClose();
     }
 

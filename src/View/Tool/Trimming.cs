@@ -59,7 +59,7 @@ namespace CyviVo.View.Tool
         public Trimming()
         {
             InitializeComponent();
-            m_pen = new Pen(Color.Black, 1);
+            m_pen = Pens.Black;
             updateWindowPosition();
         }
 
@@ -105,9 +105,10 @@ namespace CyviVo.View.Tool
         private void Trimming_MouseUp(object sender, MouseEventArgs e)
         {
             // The form closes before the handler runs, and the rectangle passed on is in screen
-            // coordinates.
+            // coordinates. Any release closes it; only a left drag that spans an area is passed on.
             Close();
-            aa(this, new Model.ScreenAreaEventArgs(new Rectangle(m_x2, m_y2, m_width2, m_height2)));
+            if (e.Button == MouseButtons.Left && m_begun && m_width2 > 0 && m_height2 > 0)
+                aa(this, new Model.ScreenAreaEventArgs(new Rectangle(m_x2, m_y2, m_width2, m_height2)));
         }
 
         private void Trimming_MouseLeave(object sender, EventArgs e)
