@@ -63,13 +63,14 @@ namespace CyviVo
 			// Needs the WPF main window to exist. Throws when horizontal and vertical DPI differ,
 			// so callers can use one scale factor.
 			WindowInteropHelper wh = new WindowInteropHelper(Application.Current.MainWindow);
-			Graphics g = Graphics.FromHwnd(wh.Handle);
-
-			if (g.DpiX != g.DpiY)
+			using (Graphics g = Graphics.FromHwnd(wh.Handle))
 			{
-				throw (new Exception("縦横のDpiが一致しません。"));
+				if (g.DpiX != g.DpiY)
+				{
+					throw (new Exception("縦横のDpiが一致しません。"));
+				}
+				return g.DpiX;
 			}
-			return g.DpiX;
 		}
 
 		/// <summary>
