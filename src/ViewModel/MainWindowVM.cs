@@ -77,10 +77,11 @@ namespace CyviVo.ViewModel
         /// </summary>
         public bool ConnectAX()
         {
-            // When already connected, the message is shown and OpenAXSetting is still called.
+            // When already connected, the message is shown and nothing is opened again.
             if (App.AxAccess.IsAvailable())     // 共有メモリ接続済みだが状況
             {
                 ErrorMessageBox.Show("共有メモリへの接続", new Exception("既に接続しています。"));
+                return false;
             }
 
             var isOpenAXShare = App.AxAccess.OpenAXSetting();     // アクセス可能判定
