@@ -107,7 +107,7 @@ namespace CyviVo.View.Tool
             // The form closes before the handler runs, and the rectangle passed on is in screen
             // coordinates. Any release closes it; only a left drag that spans an area is passed on.
             Close();
-            if (e.Button == MouseButtons.Left && m_begun && m_width2 > 0 && m_height2 > 0)
+            if (e.Button == MouseButtons.Left && m_width2 > 0 && m_height2 > 0)
                 aa(this, new Model.ScreenAreaEventArgs(new Rectangle(m_x2, m_y2, m_width2, m_height2)));
         }
 
