@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using CyviVo.Model;
 using CyviVo.Settings;
-using CyviVo.View.Tool;
 using CyviVo.View.Console;
+using CyviVo.View.Tool;
 using Xunit;
 
 namespace CyviVo.Tests

@@ -1,7 +1,7 @@
 using System.Drawing;
-using CyviVo.Model;
 using System.Reflection;
 using System.Windows.Forms;
+using CyviVo.Model;
 using Xunit;
 
 namespace CyviVo.Tests
