@@ -83,7 +83,7 @@ namespace CyviVo.View.Console {
 		}
 		private void button4_Click(object sender, RoutedEventArgs e) {
 			this.getVM.VideoSource = VideoSource.Desktop;
-			this.getVM.CaptureTarget = 1;
+			this.getVM.CaptureTarget = (int)CaptureTarget.EntireScreen;
 		}
 
 		private IntPtr LastWindow = IntPtr.Zero;
@@ -115,7 +115,7 @@ namespace CyviVo.View.Console {
 				ShowInvertRectTracker(LastWindow, checkBox4.IsChecked.Value);
 				getVM.WindowTargetHandle = LastWindow;
 				getVM.VideoSource = VideoSource.Desktop;
-				getVM.CaptureTarget = 2;
+				getVM.CaptureTarget = (int)CaptureTarget.SpecifiedWindow;
 				LastWindow = IntPtr.Zero;
 				WindowFinding = false;
 			}
@@ -146,15 +146,15 @@ namespace CyviVo.View.Console {
 				return child;
 			}
 			ArrayList windows = new ArrayList();
-			// Walks the following siblings (GetWindow with 2) and keeps those whose screen
-			// rectangle contains the point.
-			for (; child != IntPtr.Zero; child = NativeMethods.GetWindow(child, 2)) {
+			// Walks the following siblings and keeps those whose screen rectangle contains the
+			// point.
+			for (; child != IntPtr.Zero; child = NativeMethods.GetWindow(child, (uint)NativeMethods.GetWindow_Cmd.GW_HWNDNEXT)) {
 				if (NativeMethods.GetWindowRect(child).Contains(point))
 					windows.Add(child);
 			}
 			// Starts from the primary screen area so the smallest containing sibling wins; with no
 			// smaller one, the last child value from the walk is returned.
-			int minArea = NativeMethods.GetSystemMetrics(16) * NativeMethods.GetSystemMetrics(17);
+			int minArea = NativeMethods.GetSystemMetrics((int)NativeMethods.GetSystem_Metrics.SM_CXFULLSCREEN) * NativeMethods.GetSystemMetrics((int)NativeMethods.GetSystem_Metrics.SM_CYFULLSCREEN);
 			for (int i = 0; i < windows.Count; i++) {
 				Rectangle r = NativeMethods.GetWindowRect((IntPtr)windows[i]);
 				int area = r.Width * r.Height;
@@ -172,16 +172,15 @@ namespace CyviVo.View.Console {
 				Rectangle r = NativeMethods.GetWindowRect(window);
 				Rectangle c = NativeMethods.GetClientRect(window);
 				IntPtr hDC = NativeMethods.GetWindowDC(window);
-				// SetROP2 mode 6 draws by inverting, so a second identical draw restores the
-				// pixels.
-				NativeMethods.SetROP2(hDC, 6);
+				// R2_NOT draws by inverting, so a second identical draw restores the pixels.
+				NativeMethods.SetROP2(hDC, (int)NativeMethods.RopMode.R2_NOT);
 
 				System.Drawing.Color color = System.Drawing.Color.FromArgb(0, 255, 0);
-				// Pen width is three times the system metric 5 value.
-				IntPtr lpPen = NativeMethods.CreatePen(6, (3 * NativeMethods.GetSystemMetrics(5)), (uint)color.ToArgb());
+				// Pen width is three times the border width.
+				IntPtr lpPen = NativeMethods.CreatePen((int)NativeMethods.PenStyles.PS_INSIDEFRAME, (3 * NativeMethods.GetSystemMetrics((int)NativeMethods.GetSystem_Metrics.SM_CXBORDER)), (uint)color.ToArgb());
 				IntPtr obj1 = NativeMethods.SelectObject(hDC, lpPen);
-				// Stock object 5 is selected so the rectangle is drawn unfilled, outline only.
-				IntPtr obj2 = NativeMethods.SelectObject(hDC, NativeMethods.GetStockObject(5));
+				// The null brush is selected so the rectangle is drawn unfilled, outline only.
+				IntPtr obj2 = NativeMethods.SelectObject(hDC, NativeMethods.GetStockObject((int)NativeMethods.StockObjects.NULL_BRUSH));
 
 				if (clientRect) {
 					System.Drawing.Point p = new System.Drawing.Point();
@@ -212,7 +211,7 @@ namespace CyviVo.View.Console {
 			this.updateTextBox(r);
 			this.getVM.CaptureArea = r;
 			this.getVM.VideoSource = VideoSource.Desktop;
-			this.getVM.CaptureTarget = 0;
+			this.getVM.CaptureTarget = (int)CaptureTarget.SpecifiedArea;
 			GeneralSettings.Settings.CaptureArea = r;
 		}
 
