@@ -320,12 +320,11 @@ namespace CyviVo.View.Tool
             graphics.FillRectangle(cornerColor, width - EDGE_LENGTH, height - EDGE_LENGTH, EDGE_LENGTH, EDGE_LENGTH);
 
             //その他の四辺を作図
-            graphics.FillRectangle(barColor, EDGE_LENGTH, 0, width - 46, EDGE_LENGTH);
-            // 46 is twice EDGE_LENGTH, so each bar spans exactly the gap between two corner
-            // squares. With Height 263, the side bars are 217 pixels tall.
-            graphics.FillRectangle(barColor, 0, EDGE_LENGTH, EDGE_LENGTH, height - 46);
-            graphics.FillRectangle(barColor, width - EDGE_LENGTH, EDGE_LENGTH, EDGE_LENGTH, height - 46);
-            graphics.FillRectangle(barColor, EDGE_LENGTH, height - EDGE_LENGTH, width - 46, EDGE_LENGTH);
+            // Each bar spans exactly the gap between two corner squares.
+            graphics.FillRectangle(barColor, EDGE_LENGTH, 0, width - EDGE_LENGTH * 2, EDGE_LENGTH);
+            graphics.FillRectangle(barColor, 0, EDGE_LENGTH, EDGE_LENGTH, height - EDGE_LENGTH * 2);
+            graphics.FillRectangle(barColor, width - EDGE_LENGTH, EDGE_LENGTH, EDGE_LENGTH, height - EDGE_LENGTH * 2);
+            graphics.FillRectangle(barColor, EDGE_LENGTH, height - EDGE_LENGTH, width - EDGE_LENGTH * 2, EDGE_LENGTH);
 
             // The width and height are reduced by 1 so the right and bottom outline falls inside
             // the form.
