@@ -37,7 +37,7 @@ namespace CyviVo.View.Tool
         /// <summary>
         /// 実行関数を格納する変数しておく
         /// </summary>
-        ScreenAreaEventHandler h;
+        ScreenAreaEventHandler screenAreaDecided;
 
         /// <summary>
         /// イベントの定義をする
@@ -51,9 +51,9 @@ namespace CyviVo.View.Tool
                 ScreenAreaEventHandler handler, prev;
                 do
                 {
-                    prev = this.h;
+                    prev = this.screenAreaDecided;
                     handler = (ScreenAreaEventHandler)Delegate.Combine(prev, value);
-                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.h, handler, prev));
+                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.screenAreaDecided, handler, prev));
             }
             // Same compare-and-swap loop as add, using Delegate.Remove; removing a handler that
             // was never added leaves the field unchanged.
@@ -62,9 +62,9 @@ namespace CyviVo.View.Tool
                 ScreenAreaEventHandler handler, prev;
                 do
                 {
-                    prev = this.h;
+                    prev = this.screenAreaDecided;
                     handler = (ScreenAreaEventHandler)Delegate.Remove(prev, value);
-                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.h, handler, prev));
+                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.screenAreaDecided, handler, prev));
             }
         }
         #endregion
@@ -211,7 +211,7 @@ namespace CyviVo.View.Tool
         private void button1_Click(object sender, EventArgs e)
         {
             // デリゲートを使用し、呼び出し先に情報を渡す
-            h(this, new Model.ScreenAreaEventArgs(new System.Drawing.Rectangle(Left, Top, Width, Height)));
+            screenAreaDecided(this, new Model.ScreenAreaEventArgs(new System.Drawing.Rectangle(Left, Top, Width, Height)));
             // The decided rectangle is in screen coordinates, because Left, Top, Width and Height
             // belong to the form.
             this.Close();

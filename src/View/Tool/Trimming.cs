@@ -19,7 +19,7 @@ namespace CyviVo.View.Tool
         /// <summary>
         /// 実行関数を格納する変数しておく
         /// </summary>
-        ScreenAreaEventHandler aa;
+        ScreenAreaEventHandler screenAreaDecided;
 
         /// <summary>
         /// イベントの定義をする
@@ -31,18 +31,18 @@ namespace CyviVo.View.Tool
                 ScreenAreaEventHandler handler, prev;
                 do
                 {
-                    prev = this.aa;
+                    prev = this.screenAreaDecided;
                     handler = (ScreenAreaEventHandler)Delegate.Combine(prev, value);
-                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.aa, handler, prev));
+                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.screenAreaDecided, handler, prev));
             }
             remove
             {
                 ScreenAreaEventHandler handler, prev;
                 do
                 {
-                    prev = this.aa;
+                    prev = this.screenAreaDecided;
                     handler = (ScreenAreaEventHandler)Delegate.Remove(prev, value);
-                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.aa, handler, prev));
+                } while (prev != System.Threading.Interlocked.CompareExchange<ScreenAreaEventHandler>(ref this.screenAreaDecided, handler, prev));
             }
         }
         #endregion
@@ -108,7 +108,7 @@ namespace CyviVo.View.Tool
             // coordinates. Any release closes it; only a left drag that spans an area is passed on.
             Close();
             if (e.Button == MouseButtons.Left && m_width2 > 0 && m_height2 > 0)
-                aa(this, new Model.ScreenAreaEventArgs(new Rectangle(m_x2, m_y2, m_width2, m_height2)));
+                screenAreaDecided(this, new Model.ScreenAreaEventArgs(new Rectangle(m_x2, m_y2, m_width2, m_height2)));
         }
 
         private void Trimming_MouseLeave(object sender, EventArgs e)
