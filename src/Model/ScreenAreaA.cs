@@ -31,7 +31,7 @@ namespace CyviVo.Model
         /// field null, and any non-integer part makes the result null. For example, " ,10,,200"
         /// gives X null, Y 10, Width null, Height 200. Four blank parts give null.
         /// </summary>
-        public static ScreenAreaA Phase(string text)
+        public static ScreenAreaA Parse(string text)
         {
             var Result = new ScreenAreaA();
 

@@ -11,9 +11,9 @@ namespace CyviVo.Tests
     public class ScreenAreaTests
     {
         [Fact]
-        public void PhaseLeavesBlankPartsNull()
+        public void ParseLeavesBlankPartsNull()
         {
-            var sa = ScreenAreaA.Phase(" ,10,,200");
+            var sa = ScreenAreaA.Parse(" ,10,,200");
 
             Assert.Null(sa.X);
             Assert.Equal(10, sa.Y);
@@ -25,15 +25,15 @@ namespace CyviVo.Tests
         [InlineData("a,1,2,3")]
         [InlineData("1,2,3")]
         [InlineData(" , , , ")]
-        public void PhaseRejectsBadText(string text)
+        public void ParseRejectsBadText(string text)
         {
-            Assert.Null(ScreenAreaA.Phase(text));
+            Assert.Null(ScreenAreaA.Parse(text));
         }
 
         [Fact]
         public void ToRectangleTakesMissingFieldsFromCurrentArea()
         {
-            var r = ScreenAreaA.Phase(",,320,240").ToRectangle(new Rectangle(5, 6, 640, 480));
+            var r = ScreenAreaA.Parse(",,320,240").ToRectangle(new Rectangle(5, 6, 640, 480));
 
             Assert.Equal(new Rectangle(5, 6, 320, 240), r);
         }

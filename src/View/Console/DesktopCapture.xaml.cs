@@ -60,7 +60,7 @@ namespace CyviVo.View.Console {
 			// Collects distinct width and height pairs from presets that specify both, for the
 			// area window's size list.
 			foreach (String s in Settings.GeneralSettings.Settings.ScreenAreaList) {
-				ScreenAreaA sa = ScreenAreaA.Phase(s);
+				ScreenAreaA sa = ScreenAreaA.Parse(s);
 				if (sa.Width.HasValue && sa.Height.HasValue) {
 					System.Drawing.Size size = new System.Drawing.Size(sa.Width.Value, sa.Height.Value);
 					if (!sizeList.Contains(size)) {
@@ -218,7 +218,7 @@ namespace CyviVo.View.Console {
 		DesktopCaptureVM getVM { get { return (DesktopCaptureVM)DataContext; } }
 
 		private void decideButton_Click(object sender, RoutedEventArgs e) {
-			ScreenAreaA sa = ScreenAreaA.Phase(this.AreaListComboBox.Text);
+			ScreenAreaA sa = ScreenAreaA.Parse(this.AreaListComboBox.Text);
 			if (sa == null) {
 				SystemSounds.Beep.Play();
 				return;
@@ -230,7 +230,7 @@ namespace CyviVo.View.Console {
 		private void addButton_Click(object sender, RoutedEventArgs e) {
 			// Beeps and skips text that does not parse or is already in the list, keeping presets
 			// unique.
-			if (ScreenAreaA.Phase(this.AreaListComboBox.Text) == null ||
+			if (ScreenAreaA.Parse(this.AreaListComboBox.Text) == null ||
 			            GeneralSettings.Settings.ScreenAreaList.Contains(this.AreaListComboBox.Text)) {
 				SystemSounds.Beep.Play();
 				return;
@@ -250,8 +250,8 @@ namespace CyviVo.View.Console {
 	}
 	public class ScrenAreaAComparer : IComparer {
 		public int Compare(object x, object y) {
-			ScreenAreaA a = ScreenAreaA.Phase(x as String);
-			ScreenAreaA b = ScreenAreaA.Phase(y as String);
+			ScreenAreaA a = ScreenAreaA.Parse(x as String);
+			ScreenAreaA b = ScreenAreaA.Parse(y as String);
 			// Weights form a presence mask: presets with more leading fields set sort later, e.g.
 			// X,Y only (1100) before all four (1111).
 			int ac = (a.X.HasValue ? 1000 : 0) + (a.Y.HasValue ? 100 : 0) + (a.Width.HasValue ? 10 : 0) + (a.Height.HasValue ? 1 : 0);
