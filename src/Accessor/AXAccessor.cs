@@ -74,7 +74,7 @@ namespace CyviVo.Accessor
 			bool ret = false;
 			// Only a successful OpenAXSetting sets the pointer, so this is the one check callers
 			// have before using the properties.
-			if (shareData != (AXSettings*)0)
+			if (shareData != null)
 			{
 				ret = true;
 			}

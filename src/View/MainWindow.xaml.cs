@@ -101,7 +101,7 @@ namespace CyviVo.View
                 if(!isMutePossibleRead)
                     CyviVo.Settings.GeneralSettings.Load();
             }
-            catch (InvalidOperationException ex) {; }
+            catch (InvalidOperationException) { }
             catch (Exception ex)
             {
                 // JSONファイルが壊れてる可能性

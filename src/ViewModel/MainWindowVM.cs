@@ -42,7 +42,7 @@ namespace CyviVo.ViewModel
             // bindings re-read IsAvailable.
             set
             {
-                OnPropertyChanged(new String[]{ "AXReady"});
+                OnPropertyChanged("AXReady");
             }
         }
 
@@ -64,7 +64,7 @@ namespace CyviVo.ViewModel
         private void axset_VideoSourceChanged(object sender, VideoSourceChangedEventArgs e)
         {
             // プロパティ更新通知
-            OnPropertyChanged(new String[] { "VideoSource" });
+            OnPropertyChanged("VideoSource");
 
             if (VideoSourceChanged != null)
             {
@@ -96,7 +96,7 @@ namespace CyviVo.ViewModel
                 _WelcomeMessage = Visibility.Hidden;
                 // WelcomeMessage has no setter, so the field is changed and the notification is
                 // raised by hand.
-                OnPropertyChanged(new String[] { "WelcomeMessage" });
+                OnPropertyChanged("WelcomeMessage");
             }
 
             return isOpenAXShare;

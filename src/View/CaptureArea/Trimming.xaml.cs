@@ -63,7 +63,6 @@ namespace CyviVo.View.CaptureArea
 
     private void Window_MouseLeftButtonDown( object sender , System.Windows.Input.MouseButtonEventArgs e )
     {
-      System.Windows.Point p = e.GetPosition( this );
       helper.SetFirstPoint( System.Windows.Forms.Cursor.Position );
       SetRectangleTorectangle1( helper.captureArea );
       rectangle1.Visibility = Visibility.Visible;

@@ -60,7 +60,7 @@ namespace CyviVo.View.Dialog
                     // reuse it without retrying.
                     xdoc.Load("ColorTemplate.xml");
                 }
-                catch( Exception e) {
+                catch( Exception ) {
                     Utility.ErrorMessageBox.Show("ColorTemplate.xmlの読み込みに失敗しました。");
                 }
                 // Only direct children named Color are used. Their text goes through

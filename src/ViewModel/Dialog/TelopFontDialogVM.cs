@@ -25,8 +25,7 @@ namespace CyviVo.ViewModel.Dialog
 				return ax.TelopSize;
 			}
 			set	{
-			  // The cast does nothing; the value is already an int.
-			  ax.TelopSize = (int)value;
+			  ax.TelopSize = value;
         update();
 			}
 }
