@@ -90,7 +90,7 @@ namespace CyviVo.View
             string[] args = System.Environment.GetCommandLineArgs();
             // Compared case-insensitively. When present, the settings file is not read. The jump
             // list task made in Window_Loaded starts the app with this argument.
-            var isMutePossibleRead = 
+            var noSetting = 
                 Array.Exists(args, (string s) => { return s.ToLower() == "/nosetting"; });
 
             // 設定値を呼びだし
@@ -98,7 +98,7 @@ namespace CyviVo.View
             {
                 // An InvalidOperationException is ignored with no message. Any other failure is
                 // reported, and startup goes on with whatever Settings holds.
-                if(!isMutePossibleRead)
+                if(!noSetting)
                     CyviVo.Settings.GeneralSettings.Load();
             }
             catch (InvalidOperationException) { }
@@ -190,7 +190,7 @@ namespace CyviVo.View
         {
             // Copy is offered only for exactly one existing file. Marking the event handled keeps
             // controls under the cursor from changing the effect.
-            if (IsSingleFile(e) != null)
+            if (GetSingleFile(e) != null)
             {
                 e.Effects = DragDropEffects.Copy;
             }
@@ -209,7 +209,7 @@ namespace CyviVo.View
             e.Handled = true;
 
             // 特定のファイル以外はスルー
-            var filename = IsSingleFile(e);
+            var filename = GetSingleFile(e);
             if (filename == null)
             {
                 return;
@@ -226,7 +226,7 @@ namespace CyviVo.View
         /// Returns the path only when exactly one item is dropped and it is an existing file.
         /// Multiple items or a folder give null.
         /// </summary>
-        private string IsSingleFile(DragEventArgs args)
+        private string GetSingleFile(DragEventArgs args)
         {
             if (args.Data.GetDataPresent(DataFormats.FileDrop, true))
             {
