@@ -16,7 +16,7 @@ namespace CyviVo.Utility {
 		*/
 		public static void Show(string errPos, Exception e) {
 			// Keeps every frame up to and including the last consecutive run of CyviVo frames;
-			// once an CyviVo frame is seen, any later frame not containing CyviVo is
+			// once a CyviVo frame is seen, any later frame not containing CyviVo is
 			// dropped.
 			String stackTrace = "";
 			if (!String.IsNullOrEmpty(e.StackTrace)) {
